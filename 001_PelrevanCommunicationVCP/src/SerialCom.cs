@@ -255,9 +255,8 @@ namespace Pelrevan.Communication.VCP
         }
 
         /// <summary>
-        /// Drops this user's reference to the shared port. The shared entry is removed only when
-        /// the count reaches zero, but the port object itself is closed every time, including for
-        /// other users.
+        /// Drops this user's reference to the shared port. The shared entry is removed and the
+        /// port object closed only when the count reaches zero, so other users keep the port open.
         /// </summary>
         public void Close()
         {
@@ -274,9 +273,8 @@ namespace Pelrevan.Communication.VCP
                 if (0 == Global_COM.DecrementPortCounter(m_strSerialPortName))
                 {
                     Global_COM.RemoveSerialPortInstance(m_strSerialPortName);
+                    m_COMM.Close();
                 }
-
-                m_COMM.Close();
 
                 if (m_semVCP != null)
                 {

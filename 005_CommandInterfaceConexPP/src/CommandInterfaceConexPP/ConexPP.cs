@@ -3033,11 +3033,11 @@ namespace CommandInterfaceConexPP
 					}
 
 					// Remove command text from return response
-					int Index = response.IndexOf(command[command.Length - 1]);
+					int Index = response.IndexOf(command);
 
 					if (Index >= 0)
 					{
-						response = response.Substring(Index + 1, response.Length - Index - 1);
+						response = response.Substring(Index + command.Length);
 					}
 				
 					// Only leading spaces are removed. Trailing ones were already trimmed by the
@@ -3077,11 +3077,11 @@ namespace CommandInterfaceConexPP
 					}
 
 					// Remove command text from return response
-					int Index = response.IndexOf(command[command.Length -1]);
+					int Index = response.IndexOf(command);
 
 					if (Index >= 0)
 					{
-						response = response.Substring(Index + 1, response.Length - Index - 1);
+						response = response.Substring(Index + command.Length);
 					}
 
 					// The value is parsed with the invariant culture, so '.' is the decimal
@@ -3122,11 +3122,11 @@ namespace CommandInterfaceConexPP
 					}
 
 					// Remove command text from return response
-					int Index = response.IndexOf(command[command.Length - 1]);
+					int Index = response.IndexOf(command);
 
 					if (Index >= 0)
 					{
-						response = response.Substring(Index + 1, response.Length - Index - 1);
+						response = response.Substring(Index + command.Length);
 					}
 
 					iValue = int.Parse(response, NumberStyles.Any, CultureInfo.InvariantCulture.NumberFormat);

@@ -1,0 +1,37 @@
+using System;
+using System.Threading;
+using ConexSimulator;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace CONEXPP.Tests
+{
+    /// <summary>Each test gets a fresh simulated controller (address 1) on COM7.</summary>
+    public abstract class Simulated : IDisposable
+    {
+        protected const string Port = "COM7";
+        protected readonly ControllerSimulator Simulator = new ControllerSimulator(Port, 1);
+
+        protected Simulated()
+        {
+            Simulator.Start();
+        }
+
+        public virtual void Dispose()
+        {
+            Simulator.Dispose();
+        }
+
+        /// <summary>Polls until the condition holds or the time is up.</summary>
+        protected static bool WaitFor(Func<bool> condition, int milliseconds = 5000)
+        {
+            for (int waited = 0; !condition(); waited += 50)
+            {
+                if (waited >= milliseconds) return false;
+                Thread.Sleep(50);
+            }
+            return true;
+        }
+    }
+}
