@@ -1,5 +1,5 @@
 using Pelrevan.CONEXPP.AppletFormInterface;
-using Pelrevan.CONEXPP.CommandInterfaceConexPP;
+using CommandInterfaceConexPP;
 using Pelrevan.CONEXPP.Properties;
 using System;
 using System.Collections.Generic;
@@ -696,8 +696,15 @@ namespace Pelrevan.CONEXPP
         }
 
         #endregion
+        /// <summary>
+        /// Drops the replies still waiting in the port's input buffer, so none of them is read as
+        /// the answer to the next command.
+        /// </summary>
         public void ClearDeviceBuffer()
-        {}
+        {
+            if (IsOpened)
+                Pelrevan.Communication.VCP.Global_COM.GetSerialPortInstance(InstrumentKey).DiscardInBuffer();
+        }
         /// <summary>
         /// Stops polling before closing the instrument, so the thread is not left issuing commands
         /// on a closed port.
@@ -920,7 +927,7 @@ namespace Pelrevan.CONEXPP
 
                 if (messageAnswer == DialogResult.Yes)
                 {
-                    m_ConexInterface.PW_Set(m_controllerAddress, true, out errString);
+                    m_ConexInterface.PW_Set(m_controllerAddress, 1, out errString);
                     Thread.Sleep(TIMEOUT_AFTER_RESET);
                     m_bRestoreCurrentParameters = false;
                     result = true;
@@ -949,7 +956,7 @@ namespace Pelrevan.CONEXPP
             {
                 m_formInterface.showMessage(Pelrevan.CONEXPP.Properties.Resources.MessageConfigurationExit);
                 m_formInterface.Invalidate();
-                m_ConexInterface.PW_Set(m_controllerAddress, false,out errString);
+                m_ConexInterface.PW_Set(m_controllerAddress, 0,out errString);
                 Thread.Sleep(TIMEOUT_AFTER_RESET);
                 m_bRestoreCurrentParameters = true;
                 m_formInterface.hideMessage();

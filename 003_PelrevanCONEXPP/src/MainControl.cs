@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Pelrevan.CONEXPP.AppletFormHandler;
 using Pelrevan.CONEXPP.AppletFormInterface;
-using Pelrevan.CONEXPP.CommandInterface;
+using CommandInterfaceConexPP;
 using System.Globalization;
 using Diagnostics.Logging.Applet;
 using System.Reflection;

@@ -2,11 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-using Pelrevan.CONEXPP.CommandInterface;
+using CommandInterfaceConexPP;
 using Pelrevan.CONEXPP.AppletFormInterface;
 using Pelrevan.CONEXPP.AppletToolBox;
 
-using Pelrevan.CONEXPP.ConfigurationManager;
 
 namespace Pelrevan.CONEXPP.Controls
 {

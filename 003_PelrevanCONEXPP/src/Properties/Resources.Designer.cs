@@ -348,6 +348,26 @@ namespace Pelrevan.CONEXPP.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap Cycle {
+            get {
+                object obj = ResourceManager.GetObject("Cycle", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap CycleStop {
+            get {
+                object obj = ResourceManager.GetObject("CycleStop", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Cycle Complete..
         /// </summary>
         internal static string Cycle_Complete {

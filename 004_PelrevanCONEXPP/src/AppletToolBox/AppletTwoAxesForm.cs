@@ -5,12 +5,9 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Pelrevan.CONEXPP.AppletFormInterface;
-using Pelrevan.CONEXPP.AppletCommonInterface;
-using Pelrevan.CONEXPP.AppletInterface;
 using XmlViewer;
 using Microsoft.Win32;
 using Microsoft.Win32.SafeHandles;
-using Pelrevan.CONEXPP.MessageLogger;
 
 
 namespace Pelrevan.CONEXPP.AppletToolBox

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Pelrevan.CONEXPP.AppletFormInterface;
 using Pelrevan.CONEXPP.AppletFormHandler;
 using System.Globalization;
-using Pelrevan.CONEXPP.AppletCommonComponents;
 
 namespace Pelrevan.CONEXPP.AppletToolBox
 {
