@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Threading;
 using ConexSimulator;
 using Xunit;
@@ -12,6 +13,14 @@ namespace CONEXPP.Tests
     {
         protected const string Port = "COM7";
         protected readonly ControllerSimulator Simulator = new ControllerSimulator(Port, 1);
+
+        /// <summary>The simulators publish their devices in a file of this test run.</summary>
+        protected static readonly string DevicesFile = Path.GetTempFileName();
+
+        static Simulated()
+        {
+            Environment.SetEnvironmentVariable("SIMULATED_DEVICES", DevicesFile);
+        }
 
         protected Simulated()
         {

@@ -352,7 +352,7 @@ namespace Pelrevan.Communication.VCP
 
         public static string GetEntryPath()
         {
-            return (Assembly.GetEntryAssembly().CodeBase).Remove(0, 8).Replace("/", @"\");
+            return new Uri(Assembly.GetEntryAssembly().CodeBase).LocalPath.Replace("/", @"\");
         }
 
         public static string GetEntryFolder()
@@ -364,7 +364,7 @@ namespace Pelrevan.Communication.VCP
 
         public static string GetExePath()
         {
-            return (Assembly.GetExecutingAssembly().CodeBase).Remove(0, 8).Replace("/", @"\");
+            return new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath.Replace("/", @"\");
         }
 
         public static string GetExeFolder()
