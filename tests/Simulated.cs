@@ -24,6 +24,7 @@ namespace CONEXPP.Tests
 
         protected Simulated()
         {
+            File.Delete(DevicesFile);
             Simulator.Start();
         }
 
