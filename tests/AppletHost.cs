@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -11,8 +14,17 @@ namespace CONEXPP.Tests
     /// </summary>
     public static class AppletHost
     {
-        public static CONEXPPApplet Start(string caption, string port)
+        /// <summary>The settings file the applet keeps for a caption.</summary>
+        public static string SettingsFile(string caption)
         {
+            return Path.Combine(Path.GetDirectoryName(typeof(CONEXPPApplet).Assembly.Location), "..", "Config", "Pelrevan.CONEXPP.Configuration_" + caption + ".xml");
+        }
+
+        /// <summary>Starts the applet; unless told to keep them, the caption's settings start from the defaults.</summary>
+        public static CONEXPPApplet Start(string caption, string port, bool keepSettings = false)
+        {
+            if (!keepSettings)
+                File.Delete(SettingsFile(caption));
             var applet = new CONEXPPApplet();
             applet.EnableLog(true);
             applet.StartApplet(new[] { "Caption", "InstrumentKey" }, new[] { caption, port });
@@ -47,6 +59,35 @@ namespace CONEXPP.Tests
                 Thread.Sleep(20);
             }
             return true;
+        }
+
+        /// <summary>Selects a tab page of the applet by its field name, as a click on its tab does.</summary>
+        public static void Select(CONEXPPApplet applet, string tabPage)
+        {
+            Get<TabControl>(applet, "tabControl").SelectedTab = Get<TabPage>(applet, tabPage);
+            Pump(100);
+        }
+
+        /// <summary>Types a command on the Diagnostics page and sends it.</summary>
+        public static void Send(CONEXPPApplet applet, string command)
+        {
+            Get<TextBox>(applet, "textBoxCommand").Text = command;
+            Get<Button>(applet, "buttonSend").PerformClick();
+            Pump(100);
+        }
+
+        /// <summary>Clicks Initialize on Main and waits for the controller to be ready.</summary>
+        public static bool Home(CONEXPPApplet applet)
+        {
+            Button initialize = Get<Button>(Get<MainControl>(applet, "m_main"), "buttonInitialize");
+            initialize.PerformClick();
+            return PumpUntil(() => initialize.Text == "Disable");
+        }
+
+        /// <summary>The lines of a list box.</summary>
+        public static List<string> Lines(ListBox box)
+        {
+            return box.Items.Cast<object>().Select(item => item.ToString()).ToList();
         }
 
         /// <summary>A field of the applet or of one of its controls, found by name.</summary>

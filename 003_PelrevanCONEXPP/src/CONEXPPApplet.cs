@@ -682,6 +682,8 @@ namespace Pelrevan.CONEXPP
             {
                 m_ConexDevice.Axis = 1;
                 tabControl.SelectedTab = tabPageMain;
+                // The list shows the positions the settings hold for the selected address.
+                updateMemorizedPositions();
             }
 
             m_lastTabPage = tabControl.SelectedTab;
@@ -1139,7 +1141,7 @@ namespace Pelrevan.CONEXPP
             {
                 memorizePositionListBox1.Reseted();
                 memorizePositionListBox1.MemorizedPositionManager = m_memorizedPositionManager[address - 1];
-                for (int index = 0; index < m_memorizedPositionManager[address - 1].CurrentMemorizePositionsIndex; index++)
+                for (int index = 0; index < m_memorizedPositionManager[address - 1].Count; index++)
                 {
                     memorizePositionListBox1.Insert(index, m_memorizedPositionManager[address - 1].GetMemorizePosition(index));
                 }

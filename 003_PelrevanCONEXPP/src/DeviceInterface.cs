@@ -1069,6 +1069,8 @@ namespace Pelrevan.CONEXPP
             int returnCode = m_ConexInterface.PR_Set(m_controllerAddress, step, out errString);
 
             ManageResult(returnCode, errString, Resources.CMD_PR, Resources.Incremental_Move_Success, Resources.Error_Incremental_Move);
+            // PR gets no reply, so a step the controller refuses shows only in its error code.
+            CheckErrorInCommand(Resources.Error_Incremental_Move, string.Empty, string.Empty, Resources.CMD_PR);
 
         }
 
@@ -1610,6 +1612,7 @@ namespace Pelrevan.CONEXPP
                     strError = string.Format("{0} {1}: {2}", Pelrevan.CONEXPP.Properties.Resources.Error_In_Command, command, err );
                 else
                     strError = string.Format("{0} {1} ",Pelrevan.CONEXPP.Properties.Resources.Error_In_Command, command);
+                displayErrorMessage(strError);
                 return false;
             }
             else

@@ -145,6 +145,14 @@ namespace Pelrevan.CONEXPP.AppletToolBox
         {
             get { return currentMemorizePositionsIndex; }
         }
+
+        /// <summary>
+        /// Number of positions in the list now.
+        /// </summary>
+        public int Count
+        {
+            get { return memorizePositions.Count; }
+        }
         #endregion
 
         #region Private fields

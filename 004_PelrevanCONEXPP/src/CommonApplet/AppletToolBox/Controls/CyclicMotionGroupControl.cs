@@ -448,9 +448,9 @@ namespace Pelrevan.CONEXPP.CommonApplet.AppletToolBox.Controls
         public void SetEnabled(bool value)
         {
             SetGroupBoxTMotionEnable(value);
-            SetGroupBoxCMotionEnable(value);
-            // While a cycle runs, the button stays enabled even when the rest is disabled, so the
-            // user can still stop it.
+            // While a cycle runs, the button and the group box that holds it stay enabled even
+            // when the rest is disabled, so the user can still stop it.
+            SetGroupBoxCMotionEnable(value || m_startCycle);
             if (m_startCycle)
             {
                 SetButtonCycleEnable(true);
