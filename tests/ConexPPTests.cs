@@ -137,6 +137,10 @@ namespace CONEXPP.Tests
             conex.VA_Get(1, out velocity, out error);
             Assert.Equal(3, velocity);
 
+            Assert.Equal(ConexPP.SUCCESS, conex.WriteToInstrument("1ZT", ref response, 0));
+            Assert.Contains("1AC40", response);
+            Assert.EndsWith("1PW0", response.Trim());
+
             Assert.Equal(ConexPP.FAILURE, conex.WriteToInstrument("1XX", ref response, 0));
             string code;
             conex.TE(1, out code, out error);

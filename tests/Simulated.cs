@@ -8,11 +8,11 @@ using Xunit;
 
 namespace CONEXPP.Tests
 {
-    /// <summary>Each test gets a fresh simulated controller (address 1) on COM7.</summary>
+    /// <summary>Each test gets fresh simulated controllers (address 1, or 1..n) on COM7.</summary>
     public abstract class Simulated : IDisposable
     {
         protected const string Port = "COM7";
-        protected readonly ControllerSimulator Simulator = new ControllerSimulator(Port, 1);
+        protected readonly ControllerSimulator Simulator;
 
         /// <summary>The simulators publish their devices in a file of this test run.</summary>
         protected static readonly string DevicesFile = Path.GetTempFileName();
@@ -22,8 +22,14 @@ namespace CONEXPP.Tests
             Environment.SetEnvironmentVariable("SIMULATED_DEVICES", DevicesFile);
         }
 
-        protected Simulated()
+        protected Simulated() : this(1)
         {
+        }
+
+        /// <summary>Controllers at addresses 1..controllers.</summary>
+        protected Simulated(int controllers)
+        {
+            Simulator = new ControllerSimulator(Port, controllers);
             File.Delete(DevicesFile);
             Simulator.Start();
         }

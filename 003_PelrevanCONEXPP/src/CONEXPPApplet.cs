@@ -1206,8 +1206,10 @@ namespace Pelrevan.CONEXPP
                     m_memorizedPositionManager[i].MaxMemorizePosition = m_configManager.Config.MemorizedPositions.BufferDepth;
                     m_memorizedPositionManager[i].ConfigurationString = GetMemorizedPositionsString(i);
                 }
-                axisComboBox.SelectedAxesString = m_configManager.Config.SelectedAddress.ControllerAddress;
-                selectedAxisComboBox.SelectedAxesString = m_configManager.Config.SelectedAddress.ControllerAddress;
+                // The settings hold the address alone, so the lists keep their "address: description"
+                // entries and select the saved address.
+                axisComboBox.SelectedAxisAddress = Convert.ToInt32(m_configManager.Config.SelectedAddress.ControllerAddress);
+                selectedAxisComboBox.SelectedAxisAddress = Convert.ToInt32(m_configManager.Config.SelectedAddress.ControllerAddress);
 
                 InsertTextInStatusListBox( Pelrevan.CONEXPP.Properties.Resources.Config_Save);
                 labelStatusBar.Text = Pelrevan.CONEXPP.Properties.Resources.Config_Save;
@@ -2826,6 +2828,7 @@ namespace Pelrevan.CONEXPP
             resources.ApplyResources(this.textBoxCommand, "textBoxCommand");
             this.textBoxCommand.Name = "textBoxCommand";
             this.textBoxCommand.TextChanged += new System.EventHandler(this.textBoxCommand_TextChanged);
+            this.textBoxCommand.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.tabControl_KeyPress);
             // 
             // labelResponseHistory
             // 

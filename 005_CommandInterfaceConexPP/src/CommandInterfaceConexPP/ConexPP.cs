@@ -241,15 +241,15 @@ namespace CommandInterfaceConexPP
 						}
 					}
 
+					// The untrimmed buffer is handed back to the caller, unlike the typed getters,
+					// which trim it.
+					response = OutputBuffer.ToString();
+
 					// ZT command is a special case
 					if (command.Contains(CMD_ZT))
 					{
 						return SUCCESS;
 					}
-
-					// The untrimmed buffer is handed back to the caller, unlike the typed getters,
-					// which trim it.
-					response = OutputBuffer.ToString();
 
 					if (response.Contains(command))
 					{
@@ -2528,6 +2528,12 @@ namespace CommandInterfaceConexPP
 
 			// Controller controller version
 			if (command.Contains(CMD_VE))
+			{
+				return true;
+			}
+
+			// Get all ZERO needed parameters from the hardware
+			if (command.Contains(CMD_ZT))
 			{
 				return true;
 			}
