@@ -227,8 +227,9 @@ namespace Pelrevan.CONEXPP
             if (bEnabled == true)
             {
                 // The log is created once. Later calls with true keep the existing log, and false
-                // only clears the flag.
-                if (ConexLog == null)
+                // only clears the flag. Before StartApplet has read the caption's settings, only the
+                // flag is set, and ConfigureApplication creates the log from those settings.
+                if (ConexLog == null && m_xmlGridsetup != null)
                 {
                     InitializeLog();
                     // The log folder comes from the configuration, relative to the same base
@@ -764,7 +765,9 @@ namespace Pelrevan.CONEXPP
                 {
                     m_ConexDevice.StopPolling();
                     // Polling is stopped before leaving configuration mode, so no poll request is
-                    // sent while the controller changes state.
+                    // sent while the controller changes state. The state is read first, since a
+                    // command from the Diagnostics page may have changed it.
+                    m_ConexDevice.UpdateControllerState();
                     m_ConexDevice.ExitConfiguration();
                 }
 
