@@ -29,7 +29,7 @@ namespace Pelrevan.CONEXPP.AppletToolBox
 
         public StateLed()
         {
-            SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw | ControlStyles.UserPaint, true);
+            SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw | ControlStyles.UserPaint | ControlStyles.SupportsTransparentBackColor, true);
             BlinkInterval = TimeSpan.FromMilliseconds(500);
             ToolTipDelegate = new ToolTipHandler(text => m_toolTip.SetToolTip(this, text));
             m_timer.Interval = 500;
