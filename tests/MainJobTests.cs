@@ -107,7 +107,7 @@ namespace CONEXPP.Tests
                 Assert.True(PumpUntil(() => position.Text == "3.000000"));
                 Get<TextBox>(target1, "textBoxTMotion1").Text = "30";
                 Get<Button>(target1, "buttonTIncrement").PerformClick();
-                Assert.True(PumpUntil(() => status.Items.Contains("Error in command # : G")));
+                Assert.True(PumpUntil(() => status.Items.Contains("Error in command # PA: G")));
 
                 Get<TextBox>(target1, "textBoxTMotion1").Text = "1";
                 Get<TextBox>(cyclic, "textBoxLoop").Text = "2";
