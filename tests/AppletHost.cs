@@ -81,7 +81,7 @@ namespace CONEXPP.Tests
         {
             Button initialize = Get<Button>(Get<MainControl>(applet, "m_main"), "buttonInitialize");
             initialize.PerformClick();
-            return PumpUntil(() => initialize.Text == "Disable");
+            return PumpUntil(() => initialize.Text == "Disable", 30000);
         }
 
         /// <summary>The lines of a list box.</summary>

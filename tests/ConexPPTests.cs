@@ -152,13 +152,20 @@ namespace CONEXPP.Tests
         {
             var other = new VCPWrap();
             other.Open(Port, 115200);
-            other.Write("1VE");
-            Thread.Sleep(200);
-            double position;
-            Assert.Equal(ConexPP.FAILURE, conex.TP(1, out position, out error));
-            Assert.Equal("Response does not match the command", error);
-            Assert.Equal(double.MinValue, position);
-            other.Close();
+            try
+            {
+                other.Write("1VE");
+                Assert.True(WaitFor(() => Global_COM.GetSerialPortInstance(Port).BytesToRead > 0));
+                double position;
+                // No controller answers address 2, so its reply cannot join the stray one.
+                Assert.Equal(ConexPP.FAILURE, conex.TP(2, out position, out error));
+                Assert.Equal("Response does not match the command", error);
+                Assert.Equal(double.MinValue, position);
+            }
+            finally
+            {
+                other.Close();
+            }
         }
 
         [Fact]
