@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Pelrevan.Communication.VCP;
 using Xunit;
@@ -34,6 +35,10 @@ namespace CONEXPP.Tests
 
             IInstrumentDiscovery device = Assert.Single(new VCPWrap().Discover());
             Assert.Equal(Port, device.ComPort);
+
+            // A device without a name, listed first, is passed over.
+            File.WriteAllLines(DevicesFile, new[] { "COM14\tX4\tCONEX-PP\tFTDIBUS\\VID_104D+PID_3003+X4A\\0000\t\t/dev/null" }.Concat(File.ReadAllLines(DevicesFile)));
+            Assert.Equal(Port, Assert.Single(new VCPWrap().Discover()).ComPort);
         }
 
         [Fact]

@@ -52,6 +52,7 @@ namespace CONEXPP.Tests
         public void UnknownSerialNumberDoesNotOpen()
         {
             Assert.Equal(-1, ftdi.Open("CONEX-PP (NOSUCHSERIAL)"));
+            Assert.Equal(-1, ftdi.Open("USB device already used"));
             Assert.False(ftdi.IsOpen());
         }
 

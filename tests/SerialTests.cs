@@ -104,5 +104,37 @@ namespace CONEXPP.Tests
             Assert.False(second.IsOpened());
             Assert.Equal(0, Global_COM.GetPortCounter(Port));
         }
+
+        [Fact]
+        public void PortLockIsSharedByItsUsersAndAlwaysGivenBack()
+        {
+            var first = new SerialCom();
+            var second = new SerialCom();
+            first.Open(Port, 115200);
+            second.Open(Port, 115200);
+            try
+            {
+                Assert.Equal(SerialCom.NO_ERROR, first.SendCommand("1TS"));
+                Assert.True(WaitFor(() => first.m_COMM.BytesToRead > 0));
+                Assert.Equal(SerialCom.ERR_ARGUMENT_NULL, first.ReadResponse(null));
+                first.m_COMM.DiscardInBuffer();
+
+                // The first user waits 3 s for a reply that never comes, holding the port.
+                first.m_COMM.ReadTimeout = 3000;
+                int read = 0;
+                var reader = new System.Threading.Thread(() => read = first.ReadResponse(new StringBuilder()));
+                reader.Start();
+                System.Threading.Thread.Sleep(300);
+                Assert.Equal(SerialCom.ERR_TIMEOUT, second.SendCommand("1TS"));
+                reader.Join();
+                Assert.Equal(SerialCom.ERR_TIMEOUT, read);
+            }
+            finally
+            {
+                first.Close();
+                second.Close();
+            }
+            Assert.False(second.IsOpened());
+        }
     }
 }

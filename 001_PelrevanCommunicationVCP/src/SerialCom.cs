@@ -54,8 +54,8 @@ namespace Pelrevan.Communication.VCP
         #region Member variables
 
         /// <summary>
-        /// Serializes send, read and close on this instance, and is waited on with a timeout before
-        /// each I/O call.
+        /// Serializes send, read and close on the port: every SerialCom opened on the same name
+        /// shares it through Global_COM. It is waited on with a timeout before each I/O call.
         /// </summary>
         private System.Threading.Semaphore m_semVCP;
         private string m_strSerialPortName;
@@ -147,6 +147,7 @@ namespace Pelrevan.Communication.VCP
             {
                 m_strSerialPortName = strPortName;
                 m_COMM = Global_COM.GetSerialPortInstance(strPortName);
+                m_semVCP = Global_COM.GetPortSemaphore(strPortName, m_semVCP);
 
                 // A port already open under this name keeps its current settings; only a closed
                 // one is configured before opening.
@@ -207,6 +208,7 @@ namespace Pelrevan.Communication.VCP
             {
                 m_strSerialPortName = strPortName;
                 m_COMM = Global_COM.GetSerialPortInstance(strPortName);
+                m_semVCP = Global_COM.GetPortSemaphore(strPortName, m_semVCP);
 
                 if ((m_COMM != null) && !m_COMM.IsOpen)
                 {
@@ -309,8 +311,10 @@ namespace Pelrevan.Communication.VCP
                 {
                     if (m_semVCP != null)
                     {
-                        // try to lock the Semaphore object itself
-                        m_semVCP.WaitOne(TIMEOUT_W);
+                        // try to lock the Semaphore object itself; a port held longer than
+                        // the write timeout is reported as a timeout
+                        if (!m_semVCP.WaitOne(TIMEOUT_W))
+                            return ERR_TIMEOUT;
                     }
 
                     // NewLine is switched on the shared port for every call, because reads use a
@@ -359,6 +363,15 @@ namespace Pelrevan.Communication.VCP
                 }
                 return ERR_ARGUMENT_NULL;
             }
+            catch (System.IO.IOException)
+            {
+                if (m_semVCP != null)
+                {
+                    // release the object
+                    m_semVCP.Release(SEMAPHORE_MAXIMUM_COUNT);
+                }
+                return ERR_PORT_NOT_OPENED;
+            }
         }
 
         /// <summary>
@@ -373,12 +386,17 @@ namespace Pelrevan.Communication.VCP
                 int iRetVal;
                 iRetVal = ERR_PORT_NOT_OPENED;
 
+                // A missing reply buffer is refused before the port is locked.
+                if (sbResponse == null)
+                    return ERR_ARGUMENT_NULL;
+
                 if ((m_COMM != null) && (m_COMM.IsOpen))
                 {
                     if (m_semVCP != null)
                     {
                         // try to lock the Semaphore object itself
-                        m_semVCP.WaitOne(TIMEOUT_R);
+                        if (!m_semVCP.WaitOne(TIMEOUT_R))
+                            return ERR_TIMEOUT;
                     }
 
                     // The gap limit is read from the port each call, so the TIMEOUT attribute
@@ -452,6 +470,15 @@ namespace Pelrevan.Communication.VCP
                 }
                 return ERR_ARGUMENT_NULL;
             }
+            catch (System.IO.IOException)
+            {
+                if (m_semVCP != null)
+                {
+                    // release the object
+                    m_semVCP.Release(SEMAPHORE_MAXIMUM_COUNT);
+                }
+                return ERR_PORT_NOT_OPENED;
+            }
         }
 
         /// <summary>
@@ -466,12 +493,17 @@ namespace Pelrevan.Communication.VCP
                 int iRetVal;
                 iRetVal = ERR_PORT_NOT_OPENED;
 
+                // A missing reply buffer is refused before the port is locked.
+                if (sbResponse == null)
+                    return ERR_ARGUMENT_NULL;
+
                 if ((m_COMM != null) && (m_COMM.IsOpen))
                 {
                     if (m_semVCP != null)
                     {
                         // try to lock the Semaphore object itself
-                        m_semVCP.WaitOne(TIMEOUT_W + TIMEOUT_R);
+                        if (!m_semVCP.WaitOne(TIMEOUT_W + TIMEOUT_R))
+                            return ERR_TIMEOUT;
                     }
 
                     // Outgoing terminator for the write; it is swapped to the read terminator
@@ -542,14 +574,23 @@ namespace Pelrevan.Communication.VCP
                 }
                 return ERR_ARGUMENT_NULL;
             }
+            catch (System.IO.IOException)
+            {
+                if (m_semVCP != null)
+                {
+                    // release the object
+                    m_semVCP.Release(SEMAPHORE_MAXIMUM_COUNT);
+                }
+                return ERR_PORT_NOT_OPENED;
+            }
         }
 
         #endregion
     }
 
     /// <summary>
-    /// Process-wide registry of open ports keyed by port name, with a reference count per name. It
-    /// has no locking of its own.
+    /// Process-wide registry of open ports keyed by port name, with a reference count and the
+    /// users' shared lock per name. It has no locking of its own.
     /// </summary>
     public static class Global_COM
     {
@@ -560,6 +601,9 @@ namespace Pelrevan.Communication.VCP
 
         // the list of counters for the corresponding serial ports 
         private static System.Collections.SortedList m_SerialPortCounter = new System.Collections.SortedList();
+
+        // the lock of each port name, shared by all its users
+        private static System.Collections.SortedList m_SerialPortSemaphore = new System.Collections.SortedList();
 
         #endregion
 
@@ -591,6 +635,18 @@ namespace Pelrevan.Communication.VCP
             }
 
             return COM;
+        }
+
+        /// <summary>
+        /// Returns the lock already kept for this port name, or keeps the given one for it.
+        /// </summary>
+        public static System.Threading.Semaphore GetPortSemaphore(string strSerialPortName, System.Threading.Semaphore semaphore)
+        {
+            if (!m_SerialPortSemaphore.ContainsKey(strSerialPortName))
+            {
+                m_SerialPortSemaphore.Add(strSerialPortName, semaphore);
+            }
+            return (System.Threading.Semaphore)m_SerialPortSemaphore[strSerialPortName];
         }
 
         /// <summary>

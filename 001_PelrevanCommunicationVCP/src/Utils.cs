@@ -226,10 +226,10 @@ namespace Pelrevan.Communication.VCP
                 {
                     #region collect device data
 
-                    // A device with a null DeviceID or Name throws here, which ends the whole
-                    // scan.
-                    strDeviceID	= queryObj["DeviceID"].ToString();
-                    strName		= queryObj["Name"].ToString();
+                    // A device with a null DeviceID or Name reads as empty text, so it is left
+                    // out and the scan goes on.
+                    strDeviceID	= Convert.ToString(queryObj["DeviceID"]);
+                    strName		= Convert.ToString(queryObj["Name"]);
 
                     bVIDFilter = strDeviceID.Contains(@"VID_" + VID_PELREVAN);
 
@@ -248,11 +248,10 @@ namespace Pelrevan.Communication.VCP
 
                     if (n1 != -1)
                     {
-                        // After this cut the VID starts at index 0. The next Substring still adds
-                        // n1, so it is only in range when "VID_" was at the start.
+                        // After this cut the VID starts at index 0.
                         strDeviceID = strDeviceID.Substring(n1);
 
-                        string strVID = strDeviceID.Substring(4 + n1, 4);
+                        string strVID = strDeviceID.Substring(4, 4);
 
                         n1 = strDeviceID.IndexOf(@"PID_", 0);
                         if (n1 != -1)

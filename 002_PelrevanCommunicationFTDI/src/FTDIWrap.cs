@@ -17,7 +17,7 @@ namespace Pelrevan.Communication.FTDI
         private const int ERR_TIMEOUT = -101;
         private const int ERR_ARGUMENT_NULL = -102;
         private const int ERR_WRITING = -103;
-        private const int ERR_READING = -103;
+        private const int ERR_READING = -104;
         #endregion
 
         #region Public constant definitions
@@ -115,7 +115,7 @@ namespace Pelrevan.Communication.FTDI
                         else
                         {
                             // An empty description gives a placeholder entry with no parentheses,
-                            // and passing it to Open throws.
+                            // which Open refuses.
                             string blah = "USB device already used";
                             devices[i] = blah;
                         }
@@ -142,8 +142,10 @@ namespace Pelrevan.Communication.FTDI
                 int close = instrumentKey.IndexOf(')');
                 // The serial number is the text between the first "(" and the first ")". For
                 // example, in "Dev (FT1234)" open is 4 and close is 11, so the length is 6 and the
-                // result is "FT1234". A key without parentheses gives Substring(0, -1), which
-                // throws ArgumentOutOfRangeException.
+                // result is "FT1234". A key without them, such as the placeholder GetDevices lists
+                // for a device in use, opens nothing.
+                if (open < 0 || close < open)
+                    return -1;
                 m_strUSBSerialNumber = instrumentKey.Substring(open + 1, close - open - 1);
                 FTD2XX_NET.FTDI.FT_STATUS ftStatus = m_FTDI.OpenBySerialNumber(m_strUSBSerialNumber);
                 if (ftStatus == FTD2XX_NET.FTDI.FT_STATUS.FT_OK)
@@ -182,6 +184,8 @@ namespace Pelrevan.Communication.FTDI
         /// <returns>error codes defined in <see cref="Instrument Manager"/></returns>
         public int Query(string cmd, ref StringBuilder sbBuffer)
         {
+            // Set once the semaphore is taken, so an exception handled below gives it back.
+            bool bLocked = false;
             try
             {
                 //error if not open
@@ -190,7 +194,7 @@ namespace Pelrevan.Communication.FTDI
                 {
                     //aquire
                     if (m_semFTDI != null)
-                        m_semFTDI.WaitOne();
+                        bLocked = m_semFTDI.WaitOne();
                     //append termination character as most commands require it
                     cmd += m_TermChar;
                     //number of bytes written
@@ -273,14 +277,20 @@ namespace Pelrevan.Communication.FTDI
             }
             catch (TimeoutException)
             {
+                if (bLocked)
+                    m_semFTDI.Release();
                 return ERR_TIMEOUT;
             }
             catch (InvalidOperationException)
             {
+                if (bLocked)
+                    m_semFTDI.Release();
                 return ERR_PORT_NOT_OPENED;
             }
             catch (ArgumentNullException)
             {
+                if (bLocked)
+                    m_semFTDI.Release();
                 return ERR_ARGUMENT_NULL;
             }
 
