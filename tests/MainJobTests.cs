@@ -110,9 +110,11 @@ namespace CONEXPP.Tests
                 Assert.True(PumpUntil(() => status.Items.Contains("Error in command # PA: G")));
 
                 Get<TextBox>(target1, "textBoxTMotion1").Text = "1";
-                Get<TextBox>(cyclic, "textBoxLoop").Text = "2";
                 Get<TextBox>(cyclic, "textBoxTempoTime").Text = "100";
                 Button cycle = Get<Button>(cyclic, "buttonCyclic");
+                Get<TextBox>(cyclic, "textBoxLoop").Text = "1-2";
+                Assert.False(cycle.Enabled);
+                Get<TextBox>(cyclic, "textBoxLoop").Text = "2";
                 cycle.PerformClick();
                 Assert.True(PumpUntil(() => Get<TextBox>(cyclic, "textBoxCurrentLoop").Text == "2/2", 20000));
                 Assert.True(PumpUntil(() => !main.IsCycleInProgress(), 20000));
@@ -184,12 +186,16 @@ namespace CONEXPP.Tests
             try
             {
                 MainControl main = Get<MainControl>(applet, "m_main");
+                Button set = Get<Button>(main, "buttonSetValues");
+                // A value typed before the controller is ready can be set once it is.
+                Get<TextBox>(main, "textBoxVelocity").Text = "3";
                 Assert.True(Home(applet));
+                Assert.True(PumpUntil(() => Get<TextBox>(main, "textBoxVelocity").Enabled && set.Enabled));
                 Get<TextBox>(main, "textBoxMinRun").Text = "-10";
                 Get<TextBox>(main, "textBoxMaxRun").Text = "-5";
                 Get<TextBox>(main, "textBoxVelocity").Text = "4";
                 Get<TextBox>(main, "textBoxAcceleration").Text = "8";
-                Get<Button>(main, "buttonSetValues").PerformClick();
+                set.PerformClick();
                 Pump(200);
 
                 Assert.Equal(string.Empty, Get<TextBox>(main, "textBoxMinRun").Text);
@@ -201,6 +207,18 @@ namespace CONEXPP.Tests
                 Assert.Equal("4.00", Get<TextBox>(main, "textBoxCurrVelocity").Text);
                 Assert.Equal("8.00", Get<TextBox>(main, "textBoxCurrAcceleration").Text);
                 Assert.Contains("Error in command # SR: C", Lines(Get<ListBox>(applet, "listBoxStatus")));
+
+                // Only the typed values are written, and text that is not a number stays unsent.
+                Get<TextBox>(main, "textBoxMaxRun").Text = string.Empty;
+                Get<TextBox>(main, "textBoxMinRun").Text = "-12.345";
+                set.PerformClick();
+                Get<TextBox>(main, "textBoxVelocity").Text = "5";
+                Get<TextBox>(main, "textBoxAcceleration").Text = "1-2";
+                set.PerformClick();
+                Pump(200);
+                Assert.Equal(-12.345, Get<DeviceInterface>(applet, "m_ConexDevice").GetLeftEndOfRun());
+                Assert.Equal("5.00", Get<TextBox>(main, "textBoxCurrVelocity").Text);
+                Assert.Equal("1-2", Get<TextBox>(main, "textBoxAcceleration").Text);
             }
             finally
             {
@@ -221,6 +239,11 @@ namespace CONEXPP.Tests
                 handler.Invoke(main, new object[] { velocity, e });
                 Assert.Equal(key.Refused, e.Handled);
             }
+
+            // Without a device, a typed value is cleared when the panel is reset.
+            Get<TextBox>(main, "textBoxVelocity").Text = "1";
+            main.initializeInterface(null, false);
+            Assert.Equal(string.Empty, Get<TextBox>(main, "textBoxVelocity").Text);
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using Pelrevan.CONEXPP;
@@ -44,33 +45,48 @@ namespace CONEXPP.Tests
                 Assert.Equal("Position #11", positions.Items[0].ToString());
 
                 positions.SelectedIndex = 0;
-                positions.Text = "Last";
+                positions.Text = "Last;One";
                 Get<Button>(list, "m_buttonRename").PerformClick();
-                Assert.Equal("Last", positions.Items[0].ToString());
+                Assert.Equal("Last,One", positions.Items[0].ToString());
                 positions.SelectedIndex = 1;
                 Get<Button>(list, "m_buttonRemove").PerformClick();
                 Assert.Equal(9, positions.Items.Count);
 
                 typeof(CONEXPPApplet).GetMethod("updateMemorizedPositions", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(applet, null);
                 Assert.Equal(9, positions.Items.Count);
+
+                // Saving the settings page keeps the positions of the session.
+                Select(applet, "tabPageSetUp");
+                Get<Button>(applet, "buttonSetupSave").PerformClick();
+                Assert.Equal(9, positions.Items.Count);
             }
             finally
             {
                 Stop(applet);
             }
-            Assert.Contains("RollingBuffer1=\"Last;2", File.ReadAllText(SettingsFile("Job5")));
+            Assert.Contains("RollingBuffer1=\"Last,One;2", File.ReadAllText(SettingsFile("Job5")));
 
             applet = Start("Job5", Port, true);
             try
             {
                 positions = Get<ComboBox>(Get<MemorizePositionListBox>(applet, "memorizePositionListBox1"), "m_list");
                 Assert.Equal(9, positions.Items.Count);
-                Assert.Equal("Last", positions.Items[0].ToString());
+                Assert.Equal("Last,One", positions.Items[0].ToString());
             }
             finally
             {
                 Stop(applet);
             }
+        }
+
+        [Fact]
+        public void APositionWithoutAValueForEachAxisIsKept()
+        {
+            var manager = new MemorizedPositionManager(2);
+            manager.AddPosition(new Dictionary<int, double> { { 0, 1.5 } });
+            manager.ConfigurationString = manager.ConfigurationString;
+            Assert.Equal(1, manager.Count);
+            Assert.Equal(1.5, manager.GetMemorizePosition(0).Positions[0]);
         }
     }
 }

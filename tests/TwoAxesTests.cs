@@ -61,6 +61,22 @@ namespace CONEXPP.Tests
         }
 
         [Fact]
+        public void JoystickMarksTheStagePosition()
+        {
+            Show("tabPageMainX");
+            Panel panel = Get<Panel>(Get<JoystickControl>(form, "m_joystick"), "panelPositionJoystick");
+            stage.X.MoveAbsolute(10);
+            Assert.True(PumpUntil(() => stage.X.Position == 10));
+            Pump(200);
+            // X 10 of -25..25, Y at 0.
+            using (var picture = new System.Drawing.Bitmap(panel.Width, panel.Height))
+            {
+                panel.DrawToBitmap(picture, panel.ClientRectangle);
+                Assert.Equal(System.Drawing.Color.Black.ToArgb(), picture.GetPixel((int)(panel.Width * 0.7), panel.Height / 2).ToArgb());
+            }
+        }
+
+        [Fact]
         public void TrackingMovesBothAxesWhereTheMouseGoesWithinTheLimits()
         {
             Show("tabPageTracking");

@@ -1760,7 +1760,7 @@ namespace Pelrevan.CONEXPP
 
         /// <summary>
         /// Queries ID for the axis passed in, not for m_controllerAddress. Failures are logged
-        /// only. Exceptions are swallowed, so 0 is returned when the call throws before setting a
+        /// only. Exceptions are swallowed, so -1 is returned when the call throws before setting a
         /// code.
         /// </summary>
         public int GetAxisInformations(int axis, out String modelNumber, out String serialNumber, out String errString)
@@ -1768,7 +1768,7 @@ namespace Pelrevan.CONEXPP
             serialNumber = string.Empty;
             errString = string.Empty;
             modelNumber = string.Empty;
-            int cmdReturn = 0;
+            int cmdReturn = -1;
 
             try
             {

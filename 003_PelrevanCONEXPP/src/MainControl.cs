@@ -466,6 +466,9 @@ namespace Pelrevan.CONEXPP
             else
             {
                 this.groupBoxCurrentValues.Enabled = bEnabled;
+                // The entry boxes and the Set button follow the state the group is enabled in.
+                if (bEnabled)
+                    EnableSetBtnFrmMainTab();
             }
         }
 
@@ -637,7 +640,10 @@ namespace Pelrevan.CONEXPP
         {
             value = 0;
             bool bValueModified = false;
-            if (strCurrentValue.Trim() != String.Empty)
+            double newValue;
+            // The current text is written back only when the device asks for its parameters to be
+            // restored; a Set leaves the values the user did not type as they are.
+            if (m_Device.m_bRestoreCurrentParameters && strCurrentValue.Trim() != String.Empty)
             {
                 // Parsing the read-only current text relies on it having been written with the
                 // same culture and the F2 format. Otherwise this parse can fail or read a
@@ -645,9 +651,11 @@ namespace Pelrevan.CONEXPP
                 value = Convert.ToDouble(strCurrentValue.Trim(), CultureInfo.CurrentCulture.NumberFormat);
                 bValueModified = true;
             }
-            if ((strNewValue.Trim() != String.Empty) && (strNewValue.Trim() != strCurrentValue.Trim()))
+            // Text that is not a number is not written, and stays in its box.
+            if ((strNewValue.Trim() != String.Empty) && (strNewValue.Trim() != strCurrentValue.Trim())
+                && double.TryParse(strNewValue.Trim(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.CurrentCulture.NumberFormat, out newValue))
             {
-                value = Convert.ToDouble(strNewValue.Trim(), CultureInfo.CurrentCulture.NumberFormat);
+                value = newValue;
                 bValueModified = true;
             }
             return bValueModified;
@@ -656,8 +664,7 @@ namespace Pelrevan.CONEXPP
         /// <summary>
         /// Writes the four parameters in a fixed order: left limit, right limit, velocity, then
         /// acceleration. An entry box is cleared only when CheckErrorInCommand reports success, so
-        /// a rejected value stays visible for correction. An exception thrown while parsing stops
-        /// the remaining writes.
+        /// a rejected value stays visible for correction, as does text that is not a number.
         /// </summary>
         private void SetValues()
         {
@@ -711,13 +718,17 @@ namespace Pelrevan.CONEXPP
         }
 
         /// <summary>
-        /// Outside the ready and disabled states the entry boxes themselves are disabled. Nothing
-        /// in this method enables them again.
+        /// Outside the ready and disabled states, or with no device, the entry boxes themselves are
+        /// disabled. In those states they are enabled again.
         /// </summary>
         private void EnableSetBtnFrmMainTab()
         {
-            if (m_Device.IsReady() || m_Device.IsDisabled() || m_Device.IsReadyT() || m_Device.IsDisabledT())
+            if (m_Device != null && (m_Device.IsReady() || m_Device.IsDisabled() || m_Device.IsReadyT() || m_Device.IsDisabledT()))
             {
+                this.textBoxMinRun.Enabled = true;
+                this.textBoxMaxRun.Enabled = true;
+                this.textBoxVelocity.Enabled = true;
+                this.textBoxAcceleration.Enabled = true;
                 if (this.textBoxMinRun.Text.Trim() == String.Empty && this.textBoxMaxRun.Text.Trim() == String.Empty && this.textBoxVelocity.Text.Trim() == String.Empty && this.textBoxAcceleration.Text.Trim() == String.Empty)
                 {
                     this.buttonSetValues.Enabled = false;
@@ -737,7 +748,7 @@ namespace Pelrevan.CONEXPP
 
         /// <summary>
         /// Filters keystrokes only. Pasted text and a '-' typed at any position are still accepted,
-        /// so GetValueToSet can still receive text it cannot parse.
+        /// so GetValueToSet can still receive text it cannot parse, which it does not write.
         /// </summary>
         void NumericTextbox(object sender, KeyPressEventArgs e, bool allowDecimal)
         {

@@ -1,6 +1,6 @@
 // Example-local stand-in for a two-axis stage (a device): two axes that move over time at their velocity
 // within their end-of-run limits, by absolute or relative moves, by jogging, or in tracking mode, and that
-// report position, limit and state changes. StopMotion stops the whole stage.
+// report position, limit and state changes. Each axis stops on its own, as each has its own controller.
 using System;
 using System.Threading;
 using Pelrevan.CONEXPP.AppletFormHandler;
@@ -18,15 +18,9 @@ namespace TwoAxesExample
 
         public TwoAxisStage()
         {
-            X = new StageAxis(this, -25, 25);
-            Y = new StageAxis(this, -10, 10);
+            X = new StageAxis(-25, 25);
+            Y = new StageAxis(-10, 10);
             m_timer = new Timer(state => { X.Advance(TICK / 1000.0); Y.Advance(TICK / 1000.0); }, null, TICK, TICK);
-        }
-
-        public void StopMotion()
-        {
-            X.Stop();
-            Y.Stop();
         }
 
         public void Dispose()
@@ -40,15 +34,13 @@ namespace TwoAxesExample
         private const int STATE_READY = 0x32;
         private const int STATE_MOVING = 0x28;
         private const int STATE_TRACKING = 0x46;
-        private readonly TwoAxisStage m_stage;
         private readonly object m_lock = new object();
         private int m_axis;
         private double m_position, m_target, m_jog;
         private bool m_moving, m_tracking;
 
-        public StageAxis(TwoAxisStage stage, double left, double right)
+        public StageAxis(double left, double right)
         {
-            m_stage = stage;
             LeftEndOfRun = left;
             RightEndOfRun = right;
             Velocity = 5;
@@ -97,7 +89,7 @@ namespace TwoAxesExample
 
         public void StopMotion()
         {
-            m_stage.StopMotion();
+            Stop();
         }
 
         public void ActivateTrackingMode()

@@ -180,15 +180,15 @@ namespace Pelrevan.CONEXPP.AppletToolBox
 
                 string[] strSelectedAxes = value.Split(';');
 
-                // A list of 31 or more parts inserts nothing, which leaves the box empty after the
-                // reset above.
-                if ((strSelectedAxes.Length != 0) && (strSelectedAxes.Length < NB_MAX_AXES))
+                // Up to NB_MAX_AXES parts and the getter's trailing empty one are taken; a longer
+                // list inserts nothing, which leaves the box empty after the reset above.
+                if ((strSelectedAxes.Length != 0) && (strSelectedAxes.Length <= NB_MAX_AXES + 1))
                 {
                     for (int item = 0; item < strSelectedAxes.Length; item++)
                     {
                         if (!string.IsNullOrEmpty(strSelectedAxes[item]))
                         {
-                            Insert(item, strSelectedAxes[item]);
+                            Insert(Items.Count, strSelectedAxes[item]);
                         }
                     }
                 }
@@ -443,7 +443,7 @@ namespace Pelrevan.CONEXPP.AppletToolBox
         public void DeleteAxisNumber(int address)
         {
             int nbItem = Items.Count;
-            if ((nbItem > 0) && ((address >= 1) && (address <= nbItem)))
+            if ((nbItem > 0) && ((address >= 1) && (address <= NB_MAX_AXES)))
             {
                 int currentIndex = SearchAddress(address);
 

@@ -252,7 +252,7 @@ namespace Pelrevan.CONEXPP.AppletToolBox
             m_RATIO[1] = 1;
 
             m_GRID_STEP[0] = m_LENGTH[0] / NB_DIV;
-            m_GRID_STEP[0] = m_LENGTH[1] / NB_DIV;
+            m_GRID_STEP[1] = m_LENGTH[1] / NB_DIV;
 
             m_CENTERPoint.X = m_MIN[0] + (int)(m_LENGTH[0] / 2);
             m_CENTERPoint.Y = m_MIN[1] + (int)(m_LENGTH[1] / 2);
@@ -383,11 +383,11 @@ namespace Pelrevan.CONEXPP.AppletToolBox
                 }
                 else if (!m_bShowAxis[X])
                 {
-                    e.Graphics.DrawLine(RepereAxesPen, m_MIN[Y], m_CENTERPoint.Y - SCALE_LENGTH, m_MAX[Y], m_CENTERPoint.Y + SCALE_LENGTH);
+                    e.Graphics.DrawLine(RepereAxesPen, m_CENTERPoint.X, m_MIN[Y], m_CENTERPoint.X, m_MAX[Y]);
                 }
                 else if (!m_bShowAxis[Y])
                 {
-                    e.Graphics.DrawLine(RepereAxesPen, m_CENTERPoint.X - SCALE_LENGTH, m_MIN[X], m_CENTERPoint.X + SCALE_LENGTH, m_MAX[X]);
+                    e.Graphics.DrawLine(RepereAxesPen, m_MIN[X], m_CENTERPoint.Y, m_MAX[X], m_CENTERPoint.Y);
                 }
                 RepereAxesPen.Dispose();
             }
@@ -413,6 +413,7 @@ namespace Pelrevan.CONEXPP.AppletToolBox
             {
                 SolidBrush CursorPen = new SolidBrush(Color.Black);
                 e.Graphics.FillEllipse(CursorPen, m_positionRect);
+                CursorPen.Dispose();
             }
             catch (System.OverflowException overFlowException)
             {
@@ -487,6 +488,7 @@ namespace Pelrevan.CONEXPP.AppletToolBox
             e.Graphics.FillEllipse(CursorPen, m_joystickRect);
 
             RepereAxesPen.Dispose();
+            CursorPen.Dispose();
         }
         #endregion
 
@@ -690,8 +692,8 @@ namespace Pelrevan.CONEXPP.AppletToolBox
             int[] CurrentHomeMousePosition = new int[MAX_AXES];
 
             //Mise a jour de la position home pour permettre le resize du panel
-            CurrentHomeMousePosition[Y] = m_positionRect.X;
-            CurrentHomeMousePosition[X] = m_positionRect.Y;
+            CurrentHomeMousePosition[X] = m_positionRect.X;
+            CurrentHomeMousePosition[Y] = m_positionRect.Y;
 
             //Mise a jour des dimensions du curseur de position (Home)
             m_positionRect.Height = CURSOR_HEIGHT * m_zoomPosition;
@@ -720,10 +722,10 @@ namespace Pelrevan.CONEXPP.AppletToolBox
                     switch (i)
                     {
                         case X:
-                            m_positionRect.Y = CurrentHomeMousePosition[i];
+                            m_positionRect.X = CurrentHomeMousePosition[i];
                             break;
                         case Y:
-                            m_positionRect.X = CurrentHomeMousePosition[i];
+                            m_positionRect.Y = CurrentHomeMousePosition[i];
                             break;
                     }
                 }
@@ -858,19 +860,26 @@ namespace Pelrevan.CONEXPP.AppletToolBox
 
         public void StartJoystickMode()
         {
+            // Set before the worker starts, so a stop that comes first is not undone by it.
+            m_isJoystickPositionMode = true;
             m_threadJoystickPosition = new Thread(Joystick);
             m_threadJoystickPosition.Priority = ThreadPriority.AboveNormal;
             m_threadJoystickPosition.IsBackground = true;
             m_threadJoystickPosition.Start();
         }
         /// <summary>
-        /// Zeroes the jog values so that the label and marker show rest after the stop.
+        /// Waits for the worker to send its last jog value, then stops every bound axis and zeroes
+        /// the jog values so that the label and marker show rest after the stop.
         /// </summary>
         public void StopJoystickMode()
         {
-            m_Device[X].StopMotion();
+            m_isJoystickPositionMode = false;
+            if (m_threadJoystickPosition != null)
+                m_threadJoystickPosition.Join();
             for (int i = 0; i < 2; i++)
             {
+                if (m_Device[i] != null)
+                    m_Device[i].StopMotion();
                 m_currentJogValue[i] = 0;
             }
             labelMessage.Text = string.Empty;
@@ -884,7 +893,6 @@ namespace Pelrevan.CONEXPP.AppletToolBox
         /// </summary>
         private void Joystick(Object obj)
         {
-            m_isJoystickPositionMode = true;
             while (m_isJoystickPositionMode)
             {
                 for (int axis = 0; axis < MAX_AXES && m_isJoystickPositionMode; axis++)
@@ -897,8 +905,11 @@ namespace Pelrevan.CONEXPP.AppletToolBox
                         m_Device[axis].ExecuteGetErrorCommand();
                     }
                 }
-                labelMessage.Text = "(" + m_currentJogValue[X].ToString(m_strPrecisionFormat, CultureInfo.CurrentCulture.NumberFormat)
+                string jogText = "(" + m_currentJogValue[X].ToString(m_strPrecisionFormat, CultureInfo.CurrentCulture.NumberFormat)
                               + " ; " + m_currentJogValue[Y].ToString(m_strPrecisionFormat, CultureInfo.CurrentCulture.NumberFormat) + ")";
+                // The label belongs to the UI thread; a text posted after the stop is dropped.
+                if (labelMessage.IsHandleCreated)
+                    labelMessage.BeginInvoke(new MethodInvoker(delegate { if (m_isJoystickPositionMode) labelMessage.Text = jogText; }));
                 if (m_isJoystickPositionMode)
                 {
                     RefreshPanelPositionJoystick();
@@ -1047,9 +1058,11 @@ namespace Pelrevan.CONEXPP.AppletToolBox
         {
             try
             {
-                // The order sets the layering: axes first, then zone lines, then the stick on top.
+                // The order sets the layering: axes first, then zone lines, then the stage position,
+                // then the stick on top.
                 drawRepere(e);
                 drawJoystickZones(e);
+                drawCurrentPosition(e);
                 drawJoystick(e);
             }
             catch (NullReferenceException nullReferenceException)

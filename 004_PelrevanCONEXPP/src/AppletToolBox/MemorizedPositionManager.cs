@@ -27,12 +27,11 @@ namespace Pelrevan.CONEXPP.AppletToolBox
         #endregion
         #region Device Interface
         /// <summary>
-        /// Axis indices run from 0 to nbAxes - 1; index equal to nbAxes passes the check and then
-        /// throws IndexOutOfRangeException.
+        /// Axis indices run from 0 to nbAxes - 1; other indices are ignored.
         /// </summary>
         public void initializeInterface(int index, IMoveableDeviceInterface dev)
         {
-            if (index <= maxAxes)
+            if (index < maxAxes)
             {
                 m_Device[index] = dev;
             }
@@ -103,8 +102,13 @@ namespace Pelrevan.CONEXPP.AppletToolBox
                         {
                             // A field holding the current culture's decimal separator parses with
                             // that culture, otherwise with the invariant one, so text saved under
-                            // a '.' culture still loads under a ',' culture. An empty or
-                            // non-numeric field throws FormatException.
+                            // a '.' culture still loads under a ',' culture. An empty field is an
+                            // axis the position does not have; a non-numeric one throws
+                            // FormatException.
+                            if (temp_arr[i + j].Length == 0)
+                            {
+                                continue;
+                            }
                             if (temp_arr[i + j].Contains(str))
                             {
                                 double_temp = Convert.ToDouble(temp_arr[i + j], CultureInfo.CurrentCulture.NumberFormat);
@@ -132,8 +136,8 @@ namespace Pelrevan.CONEXPP.AppletToolBox
 
 
         /// <summary>
-        /// Changing this does not trim an existing list; AddPosition only drops one entry when
-        /// Count equals it exactly.
+        /// Changing this does not trim an existing list; AddPosition drops the oldest entry while
+        /// Count is at or above it, so a longer list does not grow.
         /// </summary>
         public int MaxMemorizePosition
         {
@@ -206,7 +210,7 @@ namespace Pelrevan.CONEXPP.AppletToolBox
             // The dictionary is stored as given, not copied, so later changes by the caller show
             // up in the saved position.
             temp.Positions = positions;
-            if (memorizePositions.Count == maxMemorizePosition)
+            if (memorizePositions.Count >= maxMemorizePosition)
             {
                 int index = memorizePositions.Count - 1;
                 memorizePositions.RemoveAt(index);
@@ -232,8 +236,12 @@ namespace Pelrevan.CONEXPP.AppletToolBox
             return temp;
         }
 
+        /// <summary>
+        /// A ';' in the name would split it in ConfigurationString, so it is kept as ','.
+        /// </summary>
         public void Rename(int index, string newName)
         {
+            newName = newName.Replace(';', ',');
             memorizePositions[index].Name = newName;
 
             if (Renamed != null)
@@ -255,7 +263,7 @@ namespace Pelrevan.CONEXPP.AppletToolBox
         {
             foreach (int i in memorizePositions[index].Positions.Keys)
             {
-                if (i <= maxAxes && m_Device[i] != null)
+                if (i < maxAxes && m_Device[i] != null)
                 {
                     m_Device[i].MoveAbsolute(memorizePositions[index].Positions[i]);
                 }
@@ -330,7 +338,7 @@ namespace Pelrevan.CONEXPP.AppletToolBox
 
                         foreach (int i in Positions.Keys)
                         {
-                            if (i <= maxAxes)
+                            if (i < maxAxes)
                             {
                                 // Values are written with four decimals in the current culture;
                                 // axes missing from Positions appear as empty parts between the "

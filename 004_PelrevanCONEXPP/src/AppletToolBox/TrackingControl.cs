@@ -641,6 +641,7 @@ namespace Pelrevan.CONEXPP.AppletToolBox
 			{
 				SolidBrush redSolidBrush = new SolidBrush(System.Drawing.Color.Black); 
 				e.Graphics.FillEllipse(redSolidBrush, m_positionRect);
+				redSolidBrush.Dispose();
 			}
 			catch (System.OverflowException)
 			{
@@ -1355,10 +1356,10 @@ namespace Pelrevan.CONEXPP.AppletToolBox
 		private void TrackPosition(object obj)
 		{
             m_isTrackingPositionMode = true;
-            // This loop runs on a background thread until StopTrackPosition clears the flag. Each
-            // pass handles both shown axes, then repaints and waits trackingTempo milliseconds
-            // (100 by default).
-            while (m_isTrackingPositionMode)
+            // This loop runs on a background thread until StopTrackPosition clears the flag, or a
+            // new start replaces this thread. Each pass handles both shown axes, then repaints and
+            // waits trackingTempo milliseconds (100 by default).
+            while (m_isTrackingPositionMode && m_threadTrackingPosition == Thread.CurrentThread)
             {
                 // X axis
                 if (m_bShowAxis[X])

@@ -251,8 +251,8 @@ namespace Pelrevan.CONEXPP.CommonApplet.AppletToolBox.Controls
             //Allowed time between 2 query <> 0!
             tempoTime = Device.PollingInterval;
             // The dwell is the larger of PollingInterval and the typed value. With polling at 200,
-            // a typed 50 gives 200 and a typed 500 gives 500. Convert.ToInt32 throws if the text
-            // is not a whole number.
+            // a typed 50 gives 200 and a typed 500 gives 500. The button starts a cycle only when
+            // the text is a whole number.
             if (tempoTime < Convert.ToInt32(textBoxTempoTime.Text, System.Globalization.CultureInfo.CurrentCulture.NumberFormat))
             {
                 tempoTime = Convert.ToInt32(textBoxTempoTime.Text, System.Globalization.CultureInfo.CurrentCulture.NumberFormat);
@@ -265,8 +265,8 @@ namespace Pelrevan.CONEXPP.CommonApplet.AppletToolBox.Controls
             //Stop the polling
             Device.StopPolling();
 
-            //Change the cycle picture to Stop du cycle
-            buttonCyclic.Image = Resources.CycleStop;
+            //Change the cycle picture to Stop du cycle, on the button's thread
+            buttonCyclic.Invoke(new MethodInvoker(delegate { buttonCyclic.Image = Resources.CycleStop; }));
 
             Device.ExecuteGetErrorCommand();
 
@@ -337,8 +337,8 @@ namespace Pelrevan.CONEXPP.CommonApplet.AppletToolBox.Controls
             // restores the start image and resumes the polling stopped above.
             m_startCycle = false;
 
-            //Change the cycle picture to Start du cycle
-            buttonCyclic.Image = Resources.Cycle;
+            //Change the cycle picture to Start du cycle, on the button's thread
+            buttonCyclic.Invoke(new MethodInvoker(delegate { buttonCyclic.Image = Resources.Cycle; }));
 
             Device.StartPolling();
         }
@@ -387,8 +387,10 @@ namespace Pelrevan.CONEXPP.CommonApplet.AppletToolBox.Controls
         {
             bool canEnabled = false;
 
-            // The button needs all four fields to be non-empty after trimming. This does not check
-            // that the text parses as a number.
+            // The button needs all four fields to be non-empty after trimming, and to hold numbers
+            // the cycle can read: whole numbers of loops and milliseconds, and two positions.
+            int number;
+            double position;
             if ((textBoxLoop.Text.Trim() == string.Empty)
                 || (targetMotionControl1.Target.Trim() == string.Empty)
                 || (targetMotionControl2.Target.Trim() == string.Empty)
@@ -401,7 +403,11 @@ namespace Pelrevan.CONEXPP.CommonApplet.AppletToolBox.Controls
                 if ((textBoxLoop.Text.Trim() != string.Empty)
                     && (targetMotionControl1.Target.Trim() != string.Empty)
                     && (targetMotionControl2.Target.Trim() != string.Empty)
-                    && (textBoxTempoTime.Text.Trim() != string.Empty))
+                    && (textBoxTempoTime.Text.Trim() != string.Empty)
+                    && int.TryParse(textBoxLoop.Text.Trim(), System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.CurrentCulture.NumberFormat, out number)
+                    && int.TryParse(textBoxTempoTime.Text, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.CurrentCulture.NumberFormat, out number)
+                    && double.TryParse(targetMotionControl1.Target.Trim(), System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.CurrentCulture.NumberFormat, out position)
+                    && double.TryParse(targetMotionControl2.Target.Trim(), System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.CurrentCulture.NumberFormat, out position))
                 {
                     canEnabled = true;
                 }
