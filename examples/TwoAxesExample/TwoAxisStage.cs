@@ -89,7 +89,13 @@ namespace TwoAxesExample
 
         public void StopMotion()
         {
-            Stop();
+            lock (m_lock)
+            {
+                m_jog = 0;
+                m_moving = false;
+                m_target = m_position;
+            }
+            RaiseState();
         }
 
         public void ActivateTrackingMode()
@@ -101,17 +107,6 @@ namespace TwoAxesExample
         public void DesactivateTrackingMode()
         {
             m_tracking = false;
-            RaiseState();
-        }
-
-        internal void Stop()
-        {
-            lock (m_lock)
-            {
-                m_jog = 0;
-                m_moving = false;
-                m_target = m_position;
-            }
             RaiseState();
         }
 

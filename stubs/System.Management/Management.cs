@@ -97,7 +97,7 @@ namespace System.Management
                 if (!string.IsNullOrEmpty(devices) && File.Exists(devices))
                 {
                     foreach (string[] device in File.ReadAllLines(devices).Select(line => line.Split('\t')).Where(fields => fields.Length >= 5))
-                        // An empty field is a property the device does not have: WMI reads it as null.
+                        // An empty Name is a property the device does not have: WMI reads it as null.
                         objects.Add(new ManagementObject(new Dictionary<string, object> { { "DeviceID", device[3] }, { "Name", device[4].Length > 0 ? device[4] : null } }));
                 }
             }
