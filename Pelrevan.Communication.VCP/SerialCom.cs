@@ -73,14 +73,13 @@ namespace Pelrevan.Communication.VCP
         public bool m_bReadingFlag;
 
         /// <summary>
-        /// Written as NewLine before each send, so it is the terminator for outgoing commands,
-        /// despite the name.
+        /// Written as NewLine before each send, so it is the terminator for outgoing commands.
         /// </summary>
-        public String m_strTerminatorIN = STR_TERMINATOR;
+        public String m_strTerminatorWrite = STR_TERMINATOR;
         /// <summary>
         /// Written as NewLine before each read, so ReadLine splits incoming replies on this value.
         /// </summary>
-        public String m_strTerminatorOUT = STR_TERMINATOR;
+        public String m_strTerminatorRead = STR_TERMINATOR;
         public bool m_bTerminatorFlag;
 
         #endregion
@@ -300,7 +299,7 @@ namespace Pelrevan.Communication.VCP
 
 
         /// <summary>
-        /// Writes one command followed by m_strTerminatorIN. Returns NO_ERROR, ERR_TIMEOUT,
+        /// Writes one command followed by m_strTerminatorWrite. Returns NO_ERROR, ERR_TIMEOUT,
         /// ERR_PORT_NOT_OPENED or ERR_ARGUMENT_NULL.
         /// </summary>
         public int SendCommand(string strCommand)
@@ -319,7 +318,7 @@ namespace Pelrevan.Communication.VCP
 
                     // NewLine is switched on the shared port for every call, because reads use a
                     // different terminator on the same object.
-                    m_COMM.NewLine = m_strTerminatorIN;
+                    m_COMM.NewLine = m_strTerminatorWrite;
                     m_COMM.WriteLine(strCommand);
 
                     if (m_semVCP != null)
@@ -406,7 +405,7 @@ namespace Pelrevan.Communication.VCP
 
                     string strLine = string.Empty;
 
-                    m_COMM.NewLine = m_strTerminatorOUT;
+                    m_COMM.NewLine = m_strTerminatorRead;
 
                     // St is reset after each non-empty line, so the limit applies to the silence
                     // between lines, not to the whole reply.
@@ -508,7 +507,7 @@ namespace Pelrevan.Communication.VCP
 
                     // Outgoing terminator for the write; it is swapped to the read terminator
                     // before ReadLine.
-                    m_COMM.NewLine = m_strTerminatorIN;
+                    m_COMM.NewLine = m_strTerminatorWrite;
                     m_COMM.WriteLine(strCommand);
 
                     int iTimeout = m_COMM.ReadTimeout;
@@ -516,7 +515,7 @@ namespace Pelrevan.Communication.VCP
 
                     string strLine = string.Empty;
 
-                    m_COMM.NewLine = m_strTerminatorOUT;
+                    m_COMM.NewLine = m_strTerminatorRead;
 
                     Int64 St;
 
@@ -541,7 +540,7 @@ namespace Pelrevan.Communication.VCP
                     if (m_semVCP != null)
                     {
                         // release the object
-                        m_semVCP.Release(1);
+                        m_semVCP.Release(SEMAPHORE_MAXIMUM_COUNT);
                     }
                 }
 

@@ -15,8 +15,8 @@ namespace Pelrevan.Communication.VCP
         #region definitions
 
         /// <summary>
-        /// A single public range of timeouts, status values and USB IDs; none of them is referenced
-        /// by the methods shown.
+        /// Port count, timeouts, status values and message events; none of them is referenced in
+        /// this library.
         /// </summary>
         public const int MAX_PORTS = 5000;
 
@@ -62,7 +62,7 @@ namespace Pelrevan.Communication.VCP
         private const string str_CONEX_AGP = "CONEX-AGP";
         private const string str_POWER_METER = "POWER METER";
 
-        #endregion construction
+        #endregion definitions
 
         #region methods
 
@@ -215,7 +215,7 @@ namespace Pelrevan.Communication.VCP
                 string strPID = string.Empty;
                 string strIOChannel = string.Empty;
                 string strIOChannel_Tag = string.Empty;
-                string strContollerName = string.Empty;
+                string strControllerName = string.Empty;
 
                 bool bVIDFilter = false;
                 bool bIsUSB = false;
@@ -292,13 +292,13 @@ namespace Pelrevan.Communication.VCP
 
                         #region defines controller type
 
-                        strContollerName = GetControllerTypeFromPID(strPID);
+                        strControllerName = GetControllerTypeFromPID(strPID);
 
                         // A PID without a known type name falls back to the device's friendly
                         // name.
-                        if (strContollerName.Length == 0)
+                        if (strControllerName.Length == 0)
                         {
-                            strContollerName = strName;
+                            strControllerName = strName;
                         }
 
                         #endregion
@@ -325,7 +325,7 @@ namespace Pelrevan.Communication.VCP
 
                         if (strIOChannel_Tag.Length > 0)
                         {
-                            IInstrumentDiscovery DP = new InstrumentDiscoveryData(strIOChannel_Tag, "VCP", strContollerName, strIOChannel_Tag + ": " + strContollerName + " (" + strDeviceID + @")", strDeviceID, "USB");
+                            IInstrumentDiscovery DP = new InstrumentDiscoveryData(strIOChannel_Tag, "VCP", strControllerName, strIOChannel_Tag + ": " + strControllerName + " (" + strDeviceID + @")", strDeviceID, "USB");
                             ConexList.Add(DP);
                         }
 
@@ -334,9 +334,8 @@ namespace Pelrevan.Communication.VCP
                 }
 
             }
-            catch (Exception eX)
+            catch (Exception)
             {
-                string str = eX.Message;
             }
 
             IInstrumentDiscovery[] oVCPArray = new IInstrumentDiscovery[ConexList.Count];

@@ -18,7 +18,7 @@ namespace Pelrevan.Communication.VCP
     /// </summary>
     public class VCPWrap
     {
-        #region descrption
+        #region Error code definitions
 
         /// <summary>
         /// These codes mirror SerialCom's, so its return values map directly to the texts here.
@@ -214,14 +214,12 @@ namespace Pelrevan.Communication.VCP
                             m_VCPCom.m_COMM.BaudRate = int.Parse(AttributeValue);
                             iRetVal = 0;
                             break;
-                        // The write terminator is stored in m_strTerminatorIN because SerialCom
-                        // applies that field before writes.
                         case TERMINATOR_WRITE:
-                            m_VCPCom.m_strTerminatorIN = AttributeValue;
+                            m_VCPCom.m_strTerminatorWrite = AttributeValue;
                             iRetVal = 0;
                             break;
                         case TERMINATOR_READ:
-                            m_VCPCom.m_strTerminatorOUT = AttributeValue;
+                            m_VCPCom.m_strTerminatorRead = AttributeValue;
                             iRetVal = 0;
                             break;
                         default:
@@ -263,11 +261,11 @@ namespace Pelrevan.Communication.VCP
                             iRetVal = 0;
                             break;
                         case TERMINATOR_WRITE:
-                            AttributeValue = m_VCPCom.m_strTerminatorIN + "";
+                            AttributeValue = m_VCPCom.m_strTerminatorWrite + "";
                             iRetVal = 0;
                             break;
                         case TERMINATOR_READ:
-                            AttributeValue = m_VCPCom.m_strTerminatorOUT + "";
+                            AttributeValue = m_VCPCom.m_strTerminatorRead + "";
                             iRetVal = 0;
                             break;
                         default:
