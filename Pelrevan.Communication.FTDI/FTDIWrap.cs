@@ -99,25 +99,23 @@ namespace Pelrevan.Communication.FTDI
 
             if (ftStatus == FTD2XX_NET.FTDI.FT_STATUS.FT_OK)
             {
-                FTD2XX_NET.FTDI.FT_DEVICE_INFO_NODE[] m_Nodes = new FTD2XX_NET.FTDI.FT_DEVICE_INFO_NODE[numDevs];
-                ftStatus = m_FTDI.GetDeviceList(m_Nodes);
+                FTD2XX_NET.FTDI.FT_DEVICE_INFO_NODE[] deviceNodes = new FTD2XX_NET.FTDI.FT_DEVICE_INFO_NODE[numDevs];
+                ftStatus = m_FTDI.GetDeviceList(deviceNodes);
                 if (ftStatus == FTD2XX_NET.FTDI.FT_STATUS.FT_OK)
                 {
                     for (uint i = 0; i < numDevs; i++)
                     {
-                        if (!string.IsNullOrEmpty(m_Nodes[i].Description))
+                        if (!string.IsNullOrEmpty(deviceNodes[i].Description))
                         {
                             // This "Description (Serial)" format is the form that Open parses back
                             // into a serial number.
-                            string blah = m_Nodes[i].Description + " (" + m_Nodes[i].SerialNumber + ")";
-                            devices[i] = blah;
+                            devices[i] = deviceNodes[i].Description + " (" + deviceNodes[i].SerialNumber + ")";
                         }
                         else
                         {
                             // An empty description gives a placeholder entry with no parentheses,
                             // which Open refuses.
-                            string blah = "USB device already used";
-                            devices[i] = blah;
+                            devices[i] = "USB device already used";
                         }
                     }
                 }
@@ -310,7 +308,6 @@ namespace Pelrevan.Communication.FTDI
             //number of bytes written
             uint bytesWritten = 0;
 
-            string writeBuf = string.Empty;
             FTD2XX_NET.FTDI.FT_STATUS ftStatus = m_FTDI.Write(cmd, cmd.Length, ref bytesWritten);
             if (m_semFTDI != null)
                 m_semFTDI.Release();
