@@ -1968,7 +1968,7 @@ namespace CommandInterfaceConexPP
 			string command = controllerAddress.ToString() + ConexPP.CMD_TB;
 			// The error code is appended after the "TB" prefix. Echo and decoding use only the
 			// prefix, because the reply echoes "nTB" and not necessarily the code.
-			string commandName = command + inCommandError.ToString().Trim();
+			string commandName = command + inCommandError.Trim();
 
 			string response = string.Empty;
 			System.Text.StringBuilder OutputBuffer = new System.Text.StringBuilder();
@@ -2847,10 +2847,9 @@ namespace CommandInterfaceConexPP
 
 			String error = string.Empty;
 			String strError = errorTS.ToUpper();
-			// Error_C1 equals 16, so this parses the four characters as hexadecimal. For example,
-			// "0041" gives 0x41, which sets bits D1 and C3. A non-hex string throws here, and this
-			// method does not catch it.
-			int iError = System.Convert.ToInt32(strError, Error_C1);
+			// The four characters are parsed as hexadecimal. For example, "0041" gives 0x41, which
+			// sets bits D1 and C3. A non-hex string throws here, and this method does not catch it.
+			int iError = System.Convert.ToInt32(strError, 16);
 
 			// A zero word returns an empty string, so callers can treat an empty errorCode as "no
 			// error bits set".
@@ -3002,8 +3001,8 @@ namespace CommandInterfaceConexPP
 			{
 				// On a port error, any text the controller sent replaces the port's own error
 				// description in errstring.
-				string strDesv = m_COM.GetErrorDescription(returnCode);
-				errstring = string.Format("{0} command: {1} => {2}", commandString, returnCode, strDesv);
+				string strDescription = m_COM.GetErrorDescription(returnCode);
+				errstring = string.Format("{0} command: {1} => {2}", commandString, returnCode, strDescription);
 
 				if (responseString.Length > 0)
 				{
