@@ -50,7 +50,7 @@ namespace Pelrevan.CONEXPP
         private NumberFormatInfo m_DefaultNumberFormatInfo;
 
         private string m_strAppletName = String.Format("Pelrevan {0}", STR_NAME);
-        private string m_strControllerAddress = String.Format("1");
+        private string m_strControllerAddress = "1";
 
         private ConfigurationManager m_configManager = null;
 
@@ -64,7 +64,7 @@ namespace Pelrevan.CONEXPP
 
         #region delegate
 
-        delegate void SetProgressBasCurrentIndex(int index);
+        delegate void SetProgressBarCurrentIndex(int index);
         delegate int SetComboBox(int index);
         delegate void SetDiscoverButton(string strValue, bool bEnabled);
         delegate void SetAddButton(bool bEnabled);
@@ -74,7 +74,7 @@ namespace Pelrevan.CONEXPP
         private Thread m_threadDiscover = null;
         #endregion
 
-        SetProgressBasCurrentIndex m_setProgressBarDelegate;
+        SetProgressBarCurrentIndex m_setProgressBarDelegate;
         SetComboBox m_setDetectedAxisComboBoxDelegate;
         SetDiscoverButton m_setDiscoverButtonDelegate;
         SetAddButton m_setAddButtonDelegate;
@@ -156,7 +156,7 @@ namespace Pelrevan.CONEXPP
         {
             try
             {
-                this.m_setProgressBarDelegate = new SetProgressBasCurrentIndex(this.UpdateCurrentprogressBar);
+                this.m_setProgressBarDelegate = new SetProgressBarCurrentIndex(this.UpdateCurrentprogressBar);
                 this.m_setDetectedAxisComboBoxDelegate = new SetComboBox(this.UpdateDetectedAxisComboBox);
                 this.m_setRemoveButtonDelegate = new SetRemoveButton(this.UpdateRemoveButton);
                 this.m_setAddButtonDelegate = new SetAddButton(this.UpdateAddButton);
@@ -579,13 +579,13 @@ namespace Pelrevan.CONEXPP
         // UpdateTabVisible
         //
         //*****************************************************************************
-        public void UpdateTabVisible(bool isExit)
+        public void UpdateTabVisible(bool hasDevice)
         {
             int index = 1;
 
             // Without a device, Main and Diagnostics are removed. With one, they are put back at
             // positions 1 and 2, after the first tab.
-            if (isExit == false)
+            if (hasDevice == false)
             {
                 if (tabControl.TabPages.Contains(tabPageMain)) tabControl.TabPages.Remove(tabPageMain);
                 if (tabControl.TabPages.Contains(tabPageDiagnostics)) tabControl.TabPages.Remove(tabPageDiagnostics);
@@ -622,31 +622,31 @@ namespace Pelrevan.CONEXPP
 
             bool bInitAppletOk = false;
 
-            string strControllerAddress = string.Empty;
+            string strCaption = string.Empty;
 
-            List<string> instrumentNumber = new List<string>();
+            List<string> instrumentKeys = new List<string>();
             // Every parameter whose name contains "InstrumentKey" is collected, but only the first
             // one is used to open the device.
             for (int valueIndex = 0; valueIndex < parameterNameslist.Count; valueIndex++)
             {
                 if ((parameterNameslist[valueIndex]).Contains("InstrumentKey"))
                 {
-                    instrumentNumber.Add(parameterValuelist[valueIndex]);
+                    instrumentKeys.Add(parameterValuelist[valueIndex]);
                 }
             }
 
-            if ((m_ConexDevice != null) && (instrumentNumber.Count > 0))
+            if ((m_ConexDevice != null) && (instrumentKeys.Count > 0))
             {
-                bInitAppletOk = InitApplet(instrumentNumber[0],m_ConexDevice);
+                bInitAppletOk = InitApplet(instrumentKeys[0],m_ConexDevice);
             }
 
             // On failure, every control is given a null interface, so none of them keeps a device
             // that was not opened.
             if (bInitAppletOk == true)
             {
-                axisComboBox.initializeInterface(m_ConexDevice as IAxisDeviceInterface);
-                selectedAxisComboBox.initializeInterface(m_ConexDevice as IAxisDeviceInterface);
-                detectedAxisComboBox.initializeInterface(m_ConexDevice as IAxisDeviceInterface);
+                axisComboBox.initializeInterface(m_ConexDevice);
+                selectedAxisComboBox.initializeInterface(m_ConexDevice);
+                detectedAxisComboBox.initializeInterface(m_ConexDevice);
 
                 m_main.initializeInterface(m_ConexDevice, bInitAppletOk);
                 m_parametersPP.initializeInterface(m_ConexDevice, bInitAppletOk);
@@ -654,7 +654,7 @@ namespace Pelrevan.CONEXPP
                 // All NB_MAX_AXES managers share the one device with sub-axis 0, since this is a
                 // single-axis controller reached through different addresses.
                 for (int i = 0; i < NB_MAX_AXES; i++)
-                    m_memorizedPositionManager[i].initializeInterface(0, m_ConexDevice as IMoveableDeviceInterface);
+                    m_memorizedPositionManager[i].initializeInterface(0, m_ConexDevice);
             }
             else
             {
@@ -692,11 +692,11 @@ namespace Pelrevan.CONEXPP
             // The window title is set a second time, to the caption or to a single space when
             // there is none.
             if (parameterNameslist.Contains("Caption"))
-                strControllerAddress = parameterValuelist[parameterNameslist.IndexOf("Caption")];
+                strCaption = parameterValuelist[parameterNameslist.IndexOf("Caption")];
             else
-                strControllerAddress = " ";
+                strCaption = " ";
 
-            this.Text = strControllerAddress;
+            this.Text = strCaption;
         }
 
         //*****************************************************************************
@@ -1337,11 +1337,11 @@ namespace Pelrevan.CONEXPP
                             // response is shown. Nothing else on the form responds during that
                             // time.
                             if (strTextBoxCommand.Contains("RS") && !strTextBoxCommand.Contains("FRS"))
-                                System.Threading.Thread.Sleep(5000);
+                                System.Threading.Thread.Sleep(DeviceInterface.TIMEOUT_AFTER_RESET);
                             else if (strTextBoxCommand.Contains("PW1"))
-                                System.Threading.Thread.Sleep(5000);
+                                System.Threading.Thread.Sleep(DeviceInterface.TIMEOUT_AFTER_CONFIG_COMMAND);
                             else if (strTextBoxCommand.Contains("PW0"))
-                                System.Threading.Thread.Sleep(5000);
+                                System.Threading.Thread.Sleep(DeviceInterface.TIMEOUT_AFTER_CONFIG_COMMAND);
 
                             DisplayResponse(dev.ShortName, textBoxCommand.Text, strResponse, nResult);
                             InsertTextInCommandHistoryListBox(dev.ShortName + ":" + textBoxCommand.Text.Trim());
@@ -2034,7 +2034,7 @@ namespace Pelrevan.CONEXPP
                     if ( nCount == NB_MAX_AXES )
                     {
                         bFind = true;
-                        InsertTextInStatusBox(String.Format("Discover successfull", i));
+                        InsertTextInStatusBox("Discover successfull");
                     }
                     else
                         Thread.Sleep(100);
@@ -2286,7 +2286,7 @@ namespace Pelrevan.CONEXPP
                         // value changes the controller but leaves the lists as they were.
                         if (m_newAddress > 0 && m_newAddress <= NB_MAX_AXES)
                         {
-                            string sCurrentAssemblyDescription = string.Empty;
+                            string sCurrentAxisDescription = string.Empty;
 
                             int nResult = selectedAxisComboBox.SearchAddress(nAddress);
                             if (nResult != -1)
@@ -2294,8 +2294,8 @@ namespace Pelrevan.CONEXPP
                                 // The description is carried over from the old entry, so the
                                 // renamed axis keeps its label. It stays empty if the old address
                                 // was not listed.
-                                sCurrentAssemblyDescription = selectedAxisComboBox.Items[nResult].ToString();
-                                sCurrentAssemblyDescription = selectedAxisComboBox.GetAxisDescription(sCurrentAssemblyDescription);
+                                sCurrentAxisDescription = selectedAxisComboBox.Items[nResult].ToString();
+                                sCurrentAxisDescription = selectedAxisComboBox.GetAxisDescription(sCurrentAxisDescription);
                                 selectedAxisComboBox.DeleteItem(nResult);
                             }
 
@@ -2310,9 +2310,9 @@ namespace Pelrevan.CONEXPP
                             // The new address is added to all three lists and then selected in
                             // each. This keeps selectedAxisComboBox and axisComboBox in step for
                             // selectedAxisComboBox_SelectedIndexChanged.
-                            selectedAxisComboBox.AddItem(m_newAddress, sCurrentAssemblyDescription);
-                            detectedAxisComboBox.AddItem(m_newAddress, sCurrentAssemblyDescription);
-                            axisComboBox.AddItem(m_newAddress, sCurrentAssemblyDescription);
+                            selectedAxisComboBox.AddItem(m_newAddress, sCurrentAxisDescription);
+                            detectedAxisComboBox.AddItem(m_newAddress, sCurrentAxisDescription);
+                            axisComboBox.AddItem(m_newAddress, sCurrentAxisDescription);
 
                             nResult = selectedAxisComboBox.SearchAddress(m_newAddress);
                             if (nResult != -1)

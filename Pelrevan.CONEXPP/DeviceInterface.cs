@@ -18,7 +18,7 @@ namespace Pelrevan.CONEXPP
         /// <summary>
         /// Stages of a query cycle, numbered from 1.
         /// </summary>
-        public enum m_progressCode
+        public enum ProgressCode
         {
             queryState = 1,
             queryPosition,
@@ -645,15 +645,14 @@ namespace Pelrevan.CONEXPP
 
         /// <summary>
         /// Starts a background thread running poll only when none is flagged as running. Being a
-        /// background thread, it does not keep the process alive on exit. The wait uses
-        /// ControllerState32, which is 50 ms.
+        /// background thread, it does not keep the process alive on exit. The wait is 50 ms.
         /// </summary>
         public void StartPolling()
         {
             if (!m_pollingFlag)
             {
                 if (m_pollingThreadBusy)
-                    Thread.Sleep(ControllerState32);
+                    Thread.Sleep(50);
 
                 m_pollingThreadBusy = false;
 
@@ -676,14 +675,14 @@ namespace Pelrevan.CONEXPP
                 m_pollingFlag = false;
 
                 if (m_pollingThreadBusy)
-                    Thread.Sleep(ControllerState32);
+                    Thread.Sleep(50);
 
                 if (m_threadPolling != null)
                 {
                     m_threadPolling.Abort();
 
                     while (m_threadPolling.ThreadState == System.Threading.ThreadState.Running)
-                        Thread.Sleep(ControllerState32);
+                        Thread.Sleep(50);
 
                     m_pollingThreadBusy = false;
                 }

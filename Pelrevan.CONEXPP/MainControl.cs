@@ -88,8 +88,8 @@ namespace Pelrevan.CONEXPP
                     this.m_Device.PositionChanged -= new ChangedPositionHandler(this.textBoxPosition.Device_PositionChanged);
                 }
                 this.m_Device = value;
-                this.groupBoxIMotion.Device = (IMoveableDeviceInterface)value;
-                this.groupBoxCMotion.Device = (ICyclicMotionDeviceInterface)value;
+                this.groupBoxIMotion.Device = value;
+                this.groupBoxCMotion.Device = value;
 
                 if (this.m_Device != null)
                 {

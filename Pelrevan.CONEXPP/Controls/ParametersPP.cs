@@ -53,8 +53,7 @@ namespace Pelrevan.CONEXPP.Controls
                     m_counterParameter = 0;
 
                     // Read all parameters.
-                    List<string> configParam = new List<string>();
-                    configParam = m_Device.GetConfigurationParameters();
+                    List<string> configParam = m_Device.GetConfigurationParameters();
 
                     GetAllParameters(parent, configParam);
                 }
