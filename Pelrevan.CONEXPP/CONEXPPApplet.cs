@@ -423,7 +423,7 @@ namespace Pelrevan.CONEXPP
 
                         if (m_memorizedPositionManager[i] != null)
                         {
-                            m_memorizedPositionManager[i].Changed += new MemorizedPositionManager.Handler3(memorizedPositionManager_Changed);
+                            m_memorizedPositionManager[i].Changed += new MemorizedPositionManager.ListChangeHandler(memorizedPositionManager_Changed);
                             m_memorizedPositionManager[i].MaxMemorizePosition = m_configManager.Config.MemorizedPositions.BufferDepth;
                             m_memorizedPositionManager[i].ConfigurationString = GetMemorizedPositionsString(i);
                         }

@@ -269,14 +269,14 @@ namespace Pelrevan.CONEXPP.AppletToolBox
                 if (index > 0)
                 {
                     // get address [1, 31] : "address : controller name : axis name"
-                    string strAdress = strDescription.Substring(0, index);
+                    string strAddress = strDescription.Substring(0, index);
 
-                    if (strAdress.Length > 0)
+                    if (strAddress.Length > 0)
                     {
                         // For "12: C X" the prefix is "12", which gives 12. It returns 0 with no
                         // colon or a leading colon, and Convert.ToInt32 throws on a non-numeric
                         // prefix.
-                        address = Convert.ToInt32(strAdress);
+                        address = Convert.ToInt32(strAddress);
                     }
                 }
             }

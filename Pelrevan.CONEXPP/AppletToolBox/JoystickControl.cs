@@ -75,7 +75,7 @@ namespace Pelrevan.CONEXPP.AppletToolBox
         private double m_precisionPurcent; //[0.0E-5 ; 1.0]
         private const double PRECISION_MIN = (double)(1.0E-5);
         private const int PRECISION_MAX = 1;
-        private const float LINE_WIDTH_REPERE = (float)2.0;
+        private const float LINE_WIDTH_REPERE = 2.0f;
         private const int CURSOR_HEIGHT = 5;
         private const int CURSOR_WIDTH = 5;
         private const int SCALE_LENGTH = 5;
@@ -667,7 +667,7 @@ namespace Pelrevan.CONEXPP.AppletToolBox
                         fPosition = -1;
                     break;
             }
-            fPosition = Math.Pow(fPosition, (double)3) * (100);
+            fPosition = Math.Pow(fPosition, 3) * 100;
             // Flips the sign for an axis set as negative by SetParameters, after the cube, so only
             // the direction changes.
             if (m_negativeAxis[Type])
@@ -823,7 +823,7 @@ namespace Pelrevan.CONEXPP.AppletToolBox
             SetMouseCursorToCenter();
             // The bar shows how far the window is narrowed: 0.25 shows 75 %, and the full stage
             // (1.0) shows 0 %.
-            double percentage = ((double)1 - m_precisionPurcent) * 100;
+            double percentage = (1 - m_precisionPurcent) * 100;
             progressBarSensibility.Value = (int)percentage;
             toolTipSensibility.SetToolTip(progressBarSensibility, percentage.ToString("F2", CultureInfo.CurrentCulture.NumberFormat) + "%");
             panelPositionJoystick.Invalidate();

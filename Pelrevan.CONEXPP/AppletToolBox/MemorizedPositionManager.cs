@@ -47,8 +47,6 @@ namespace Pelrevan.CONEXPP.AppletToolBox
         {
             get
             {
-                string str = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
-
                 string[] tmpStrArr = new string[memorizePositions.Count * (maxAxes + 1)];
 
                 for (int i = 0; i < memorizePositions.Count; i++)
@@ -172,19 +170,19 @@ namespace Pelrevan.CONEXPP.AppletToolBox
         #endregion
 
         #region Public delegate and events
-        public delegate void Handler1(int index, string name);
-        public event Handler1 Renamed;
+        public delegate void RenameHandler(int index, string name);
+        public event RenameHandler Renamed;
 
-        public delegate void Handler4(int index, MemorizePosition newMemorizePosition);
-        public event Handler4 Inserted;
+        public delegate void InsertHandler(int index, MemorizePosition newMemorizePosition);
+        public event InsertHandler Inserted;
 
-        public delegate void Handler2(int index);
-        public event Handler2 Deleted;
+        public delegate void DeleteHandler(int index);
+        public event DeleteHandler Deleted;
 
-        public delegate void Handler3();
-        public event Handler3 Reseted;
+        public delegate void ListChangeHandler();
+        public event ListChangeHandler Reseted;
 
-        public event Handler3 Changed;
+        public event ListChangeHandler Changed;
         #endregion
 
         #region Public manipulating methods

@@ -181,7 +181,7 @@ namespace Pelrevan.CONEXPP.AppletToolBox
 				// The bar shows how much of the stage range is hidden. Level 3 gives 100 - 25 = 75
 				// with tooltip "75.00%". At level 20 the fraction is about 0.0000019, so the bar
 				// reads 99.
-				double dValue = ((double)100 - ((double)dScale * (double)100));
+				double dValue = 100 - dScale * 100;
 				progressBarSensibility.Value = (int)dValue;
                 toolTipSensibility.SetToolTip(progressBarSensibility, dValue.ToString("F2", System.Globalization.CultureInfo.CurrentCulture.NumberFormat) + "%");
 			}
