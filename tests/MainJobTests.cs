@@ -212,8 +212,10 @@ namespace CONEXPP.Tests
                 Get<TextBox>(main, "textBoxMaxRun").Text = string.Empty;
                 Get<TextBox>(main, "textBoxMinRun").Text = "-12.345";
                 set.PerformClick();
+                Pump(200);
                 Get<TextBox>(main, "textBoxVelocity").Text = "5";
                 Get<TextBox>(main, "textBoxAcceleration").Text = "1-2";
+                Assert.True(PumpUntil(() => set.Enabled));
                 set.PerformClick();
                 Pump(200);
                 Assert.Equal(-12.345, Get<DeviceInterface>(applet, "m_ConexDevice").GetLeftEndOfRun());
